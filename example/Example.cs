@@ -103,10 +103,7 @@ public static class Example
 				Game.player.position = new Vector3(float.Parse(words[1], CultureInfo.InvariantCulture), Game.player.position.y, float.Parse(words[2], CultureInfo.InvariantCulture));
 				return true;
 			case "wait":
-				for (float t = float.Parse(words[1], CultureInfo.InvariantCulture); t > 0; t -= Host.frameTime)
-				{
-					Host.frame();
-				}
+				wait(float.Parse(words[1], CultureInfo.InvariantCulture));
 				return true;
 			}
 		}
@@ -114,6 +111,17 @@ public static class Example
 		{
 		}
 		return false;
+	}
+	
+	/// <summary>
+	/// Runs frames for that many seconds.
+	/// </summary>
+	public static void wait(float seconds)
+	{
+		for (float t = seconds; t > 0; t -= Host.frameTime)
+		{
+			Host.frame();
+		}
 	}
 	
 	static string status(Game game)

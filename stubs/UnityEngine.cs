@@ -101,10 +101,9 @@ namespace UnityEngine
 		{
 			foreach (Component c in components.ToArray())
 			{
-				MethodInfo m = c.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes);
-				if (c is MonoBehaviour && m != null)
+				if (c is MonoBehaviour m)
 				{
-					m.Invoke(c, null);
+					Host.call(m, methodName);
 				}
 			}
 			foreach (Transform child in transform.children.ToArray())

@@ -14,14 +14,6 @@ public class GameTests : Fresh
 		return game;
 	}
 	
-	static void run(float seconds)
-	{
-		for (float t = 0; t < seconds; t += Host.frameTime)
-		{
-			Host.frame();
-		}
-	}
-	
 	static void assertNear(Vector3 expected, Vector3 actual)
 	{
 		Assert.Equal(expected.x, actual.x, 3);
@@ -36,7 +28,7 @@ public class GameTests : Fresh
 		int ads = AndroidJavaObject.adsAsked;
 		start();
 		Messenger.Broadcast("PassLevel");
-		run(7);
+		Example.wait(7);
 		Assert.Empty(heard);
 		Assert.Equal(ads, AndroidJavaObject.adsAsked);
 		Assert.Equal(GameState.GAMEMENU, GameData.gameState);
@@ -95,7 +87,7 @@ public class GameTests : Fresh
 		game.PassLevel();
 		Assert.Equal(new[] { "Counter Strike Win." }, heard);
 		Assert.Equal(ads + 1, AndroidJavaObject.adsAsked);
-		run(6 - Host.frameTime);
+		Example.wait(6 - Host.frameTime);
 		Assert.Equal(GameState.GAMEMENU, GameData.gameState);
 		
 		Host.frame();
@@ -126,7 +118,7 @@ public class GameTests : Fresh
 		Assert.Single(police);
 		assertNear(new Vector3(3.5f, 0, 2), police[0].transform.position);
 		
-		run(6);
+		Example.wait(6);
 		Assert.Equal("_Player", Game.player.gameObject.name);
 		Assert.Equal(GameState.GAMEPLAY, GameData.gameState);
 	}
