@@ -38,10 +38,10 @@ public class Game : MonoBehaviour
 	{
 		Rect r = leiDaDianGuiTexture.pixelInset;
 		
-		// Maps world x/z onto the radar texture using the GameData.xs/ys scales; world z is
-		// negated twice, so the marker moves up as z grows.
+		// Maps world x/z onto the radar texture using the GameData.xs/ys scales; the marker moves
+		// up as z grows.
 		r.x = -transform.position.x * GameData.xs - Screen.width * 0.5f;
-		r.y = Screen.height * 0.5f - -transform.position.z * GameData.ys;
+		r.y = Screen.height * 0.5f + transform.position.z * GameData.ys;
 		
 		leiDaDianGuiTexture.pixelInset = r;
 	}
@@ -58,8 +58,7 @@ public class Game : MonoBehaviour
 			{
 				player = o.transform;
 				
-				Player plyerr = o.GetComponent<Player>();
-				playerController = plyerr.playerController.transform;
+				playerController = o.GetComponent<Player>().playerController.transform;
 			}
 			return ;
 		}
