@@ -46,7 +46,7 @@ public class GameData : MonoBehaviour
 	/// <summary>
 	/// Bullets in the current clip; not saved, so they start at zero on each launch.
 	/// </summary>
-	public static int[] gunBullets = new int[10];
+	public static int[] gunBullets = new int[guns.Length];
 	
 	public static int[] gunsBulletsPerClip = {15, 30, 30, 30, 30, 30, 50,  8, 30, 0};
 	public static float[] gunsAttackPower = {50, 25, 25, 25, 25, 25, 15, 101, 25, 0};
@@ -363,27 +363,25 @@ public class GameData : MonoBehaviour
 		
 		for (int i = 0; i < gunsBulletsClip.Length; i++)
 		{
-			int m = i;
-			if (!PreviewLabs.PlayerPrefs.HasKey(guns[m]))
+			if (!PreviewLabs.PlayerPrefs.HasKey(guns[i]))
 			{
-				PreviewLabs.PlayerPrefs.SetInt(guns[m], gunsBulletsClip[m]);
+				PreviewLabs.PlayerPrefs.SetInt(guns[i], gunsBulletsClip[i]);
 			}
 			else
 			{
-				gunsBulletsClip[m] = PreviewLabs.PlayerPrefs.GetInt(guns[m]);
+				gunsBulletsClip[i] = PreviewLabs.PlayerPrefs.GetInt(guns[i]);
 			}
 		}
 		
 		for (int i = 0; i < gunsBActivate.Length; i++)
 		{
-			int m = i;
-			if (!PreviewLabs.PlayerPrefs.HasKey(guns[m] + "BA"))
+			if (!PreviewLabs.PlayerPrefs.HasKey(guns[i] + "BA"))
 			{
-				PreviewLabs.PlayerPrefs.SetBool(guns[m] + "BA", gunsBActivate[m]);
+				PreviewLabs.PlayerPrefs.SetBool(guns[i] + "BA", gunsBActivate[i]);
 			}
 			else
 			{
-				gunsBActivate[m] = PreviewLabs.PlayerPrefs.GetBool(guns[m] + "BA");
+				gunsBActivate[i] = PreviewLabs.PlayerPrefs.GetBool(guns[i] + "BA");
 			}
 		}
 		
@@ -483,16 +481,16 @@ public class GameData : MonoBehaviour
 		}
 		
 		
-		long ggCoins;
+		long lastGetCoinsTime;
 		// On first run the bonus timer starts now, so the first bonus comes only after 12 hours.
 		if (!PreviewLabs.PlayerPrefs.HasKey(getCoinsStr))
 		{
-			ggCoins = currentTimeMillis();
+			lastGetCoinsTime = currentTimeMillis();
 			saveGetCoinsTime(currentTimeMillis());
 		}
 		else
 		{
-			ggCoins = PreviewLabs.PlayerPrefs.GetLong(getCoinsStr);
+			lastGetCoinsTime = PreviewLabs.PlayerPrefs.GetLong(getCoinsStr);
 		}
 		
 		
@@ -520,7 +518,7 @@ public class GameData : MonoBehaviour
 		
 		
 		//验证领取每日金币
-		if (currentTimeMillis() - ggCoins > getCoinsTime)
+		if (currentTimeMillis() - lastGetCoinsTime > getCoinsTime)
 		{
 			if (U3dCallAndroid.isZh())
 			{
